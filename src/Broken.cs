@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// A UI slot that snaps a dropped item to its own anchored position.
+/// </summary>
+public class Broken : MonoBehaviour, IDropHandler 
+{
+
+    public void OnDrop(PointerEventData evenData)
+   {
+       Debug.Log("dropOnslot");
+       if(evenData.pointerDrag != null)
+       {
+           // This assumes the dragged object has a RectTransform, as UI elements do.
+           evenData.pointerDrag.GetComponent<RectTransform>().anchoredPosition = GetComponent<RectTransform>().anchoredPosition; 
+       }
+   }
+}

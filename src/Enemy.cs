@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty component with no behaviour yet.
+/// </summary>
+public class Enemy : MonoBehaviour
+{
+
+}
