@@ -12,22 +12,27 @@ public class GlobalGameManager : MonoBehaviour
     public float timeLeft = 60f;
     public bool lossThruTime;
 
-    void start()
+    void Start()
     {
         
         lossThruTime = false;
     }
 
-    void update()
+    void Update()
     {
         RanOutOfTime(); 
     }
 
     /// <summary>
-    /// Currently does nothing when called.
+    /// Counts timeLeft down and sets lossThruTime once it has run out.
     /// </summary>
     public void RanOutOfTime()
     {
+        timeLeft -= Time.deltaTime;
+        if (timeLeft <= 0)
+        {
+            lossThruTime = true;
+        }
     }
     
 }

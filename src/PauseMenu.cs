@@ -48,16 +48,17 @@ public class PauseMenu : MonoBehaviour
         GamePaused = true;
     }
 
-    //Some scripts that didnt work
     public void restartLevel ()
     {
-
-
+        // GamePaused is static and would stay set in the next scene, so resume first.
+        Resume();
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
     public void quitMenu()
     {
-
+        Resume();
+        SceneManager.LoadScene("_MainMenu");
     }
 
     /// <summary>

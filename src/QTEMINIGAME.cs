@@ -39,9 +39,8 @@ public class QTEMINIGAME : MonoBehaviour
            
         if(waitingForkey == 0)
         {
-            // The integer overload of Random.Range excludes the upper bound, so this yields 1, 2
-            // or 3.
-            QTEGEN = Random.Range(1,4);
+            // The integer overload of Random.Range excludes the upper bound, so this yields 1 to 4.
+            QTEGEN = Random.Range(1,5);
             countGame = 1;
             // Started once per prompt; after 3.5 seconds it marks a fail unless a result has
             // already set countGame to 2.
@@ -159,9 +158,9 @@ public class QTEMINIGAME : MonoBehaviour
         /// </summary>
         IEnumerator RightStuff()
         {
-           // Setting the prompt to a value outside the shown range drops the matching input check,
+           // Setting the prompt to a value that no prompt uses drops the matching input check,
            // so a held key does not restart this coroutine each frame.
-           QTEGEN = 4;
+           QTEGEN = 0;
            
               if(correctkey == 1)
             {
@@ -207,7 +206,7 @@ public class QTEMINIGAME : MonoBehaviour
 
               if(countGame == 1)
             {
-               QTEGEN = 4; 
+               QTEGEN = 0; 
                countGame = 2;
 
                 PassBox.GetComponent<Text>().text = "FAILED";

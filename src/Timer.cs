@@ -11,7 +11,7 @@ public class Timer : MonoBehaviour
     public float timeLeft = 30f;
     public ClickDrag clickdrag;
 
-    void update()
+    void Update()
     {
         Debug.Log(timeLeft);
         timeLeft -= Time.deltaTime;

@@ -125,6 +125,18 @@ public class GameTests
     }
 
     [Fact]
+    public void PauseRestartAndQuitToMenuLoadTheirScenesWithTimeRunning()
+    {
+        foreach (var (button, scene) in new[] { ("restartLevel", "Bag_2"), ("quitMenu", "_MainMenu") })
+        {
+            Open("Bag_2");
+            Assert.EndsWith($"Scene: Bag_2\nScene: {scene}\n", Do("press Escape", "release Escape", "click PauseMenu " + button));
+            Assert.False(PauseMenu.GamePaused);
+            Assert.Equal(1, Time.timeScale);
+        }
+    }
+
+    [Fact]
     public void Bag1PiecesFollowTheDragSnapToSlotsAndTheFourthDragLoadsBag2()
     {
         Play("click MainMenu PlayGame", "click Workshop BagStart", "drag Piece1 10 20", "drag Piece2 0 0 Slot3", "drag Piece3 0 0");
@@ -154,6 +166,25 @@ public class GameTests
     }
 
     [Fact]
+    public void Bag2FailsUnansweredPromptsDrawsAllFourAndRightDuringFailedIsNoPass()
+    {
+        Open("Bag_2");
+        var prompt = Get<Text>("DisplayerBox");
+        var result = Get<Text>("PassBox");
+        var seen = new HashSet<string>();
+        for (var round = 0; round < 60 && seen.Count < 4; round++)
+        {
+            seen.Add(prompt.text);
+            Assert.InRange(Frames(() => result.text == "FAILED"), 172, 176);
+            Do("press RightArrow", "release RightArrow");
+            Assert.Equal("FAILED", result.text);
+            Frames(() => prompt.text != "" && result.text == "");
+        }
+        Assert.Equal(Keys.Keys.Order(), seen.Order());
+        Assert.Equal(0, Get<QTEMINIGAME>("QTE").BagCount);
+    }
+
+    [Fact]
     public void Bag3BladeWithItsTrailCutsEachSandingAreaWhileHeldThenBag4Loads()
     {
         Open("Bag_3");
@@ -179,6 +210,20 @@ public class GameTests
     }
 
     [Fact]
+    public void Bag4TimerLoadsGameOverAtZeroUnlessTheSpongeHasFinished()
+    {
+        Open("Bag_4");
+        Do("wait 29.9");
+        Assert.Equal("Bag_4", Scene);
+        Do("wait 0.2");
+        Assert.Equal("_GameOver", Scene);
+        Open("Bag_4");
+        Get<ClickDrag>("Sponge").timepass = true;
+        Do("wait 31");
+        Assert.Equal("Bag_4", Scene);
+    }
+
+    [Fact]
     public void WinScreenShowsTheTimeAndGoesToTheMenuOrTheWorkshop()
     {
         foreach (var (button, scene) in new[] { ("Win RestartGame", "_WorkshopScene"), ("Win BackToMenu", "_MainMenu"), ("Score BackToMainMenu", "_MainMenu") })
@@ -199,5 +244,15 @@ public class GameTests
             Do("click GameOver " + button);
             Assert.Equal(scene, Scene);
         }
+    }
+
+    [Fact]
+    public void GlobalGameManagerSetsLossThruTimeOnlyWhenTimeLeftReachesZero()
+    {
+        Play("click MainMenu PlayGame", "wait 59.9");
+        var manager = Get<GlobalGameManager>("GlobalGameManager");
+        Assert.False(manager.lossThruTime);
+        Do("wait 0.2");
+        Assert.True(manager.lossThruTime);
     }
 }
