@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         public static readonly List<GameObject> objects = new();
         public static (string name, Action layout)[] build;
-        public static int scene = -1, next = -1;
+        internal static int scene = -1, next = -1;
         public static bool quit;
 
         // The player's input, set by the starting program and read by Input on the next frame.
@@ -43,7 +43,7 @@ namespace UnityEngine
             Load(0);
         }
 
-        public static IEnumerable<T> Live<T>() => objects.Where(o => o.active).SelectMany(o => o.GetComponents<T>()).ToArray();
+        internal static IEnumerable<T> Live<T>() => objects.Where(o => o.active).SelectMany(o => o.GetComponents<T>()).ToArray();
         internal static IEnumerable<CircleCollider2D> Colliders() => Live<CircleCollider2D>().Where(c => c.enabled);
         internal static bool Touch(CircleCollider2D c, Vector2 point, float radius) => ((Vector2)c.transform.position - point).magnitude < c.radius + radius;
 
