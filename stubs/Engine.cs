@@ -66,7 +66,7 @@ namespace UnityEngine
 
             if (mouseDown)
             {
-                clicked = objects.FirstOrDefault(o => o.active && o.GetComponents<CircleCollider2D>().Any(c => c.enabled && Touch(c, mouse, 0)));
+                clicked = Colliders().FirstOrDefault(c => Touch(c, mouse, 0))?.gameObject;
                 if (clicked) Send(clicked, "OnMouseDown");
             }
             if (mouseUp && clicked) Send(clicked, "OnMouseUp");
@@ -107,7 +107,6 @@ namespace UnityEngine
         static void Load(int index)
         {
             foreach (var o in objects.ToArray()) Kill(o);
-            objects.Clear();
             routines.Clear();
             destroys.Clear();
             touching.Clear();
