@@ -2,12 +2,12 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Follows the mouse as a blade; moving fast enough enables its collider, which destroys whatever
-/// it touches.
+/// While the button is held, follows the mouse as a blade; moving fast enough enables its
+/// collider, which destroys whatever it touches.
 /// </summary>
 public class Blade : MonoBehaviour
 {
-    private bool iscutting = true;
+    private bool iscutting = false;
     public float mincuttingvelocity = 0.001f;
     
 

@@ -188,7 +188,10 @@ public class GameTests
     public void Bag3BladeWithItsTrailCutsEachSandingAreaWhileHeldThenBag4Loads()
     {
         Open("Bag_3");
-        Do("mouse 50 50", "down", "mouse 100 100", "mouse 200 100");
+        // With the button not yet pressed, the pointer passing over an area cuts nothing.
+        Do("mouse 100 100", "mouse 50 50");
+        Assert.Equal(new Vector3(100, 100, 0), GameObject.Find("SandingArea").transform.position);
+        Do("down", "mouse 100 100", "mouse 200 100");
         var trail = GameObject.Find("BladeTrail(Clone)");
         Assert.Equal(new Vector3(200, 100, 0), trail.transform.position);
         Do("up", "mouse 300 100", "wait 2");
