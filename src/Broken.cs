@@ -7,13 +7,13 @@ using UnityEngine.EventSystems;
 public class Broken : MonoBehaviour, IDropHandler 
 {
 
-    public void OnDrop(PointerEventData evenData)
+    public void OnDrop(PointerEventData eventData)
    {
        Debug.Log("dropOnslot");
-       if(evenData.pointerDrag != null)
+       if(eventData.pointerDrag != null)
        {
            // This assumes the dragged object has a RectTransform, as UI elements do.
-           evenData.pointerDrag.GetComponent<RectTransform>().anchoredPosition = GetComponent<RectTransform>().anchoredPosition; 
+           eventData.pointerDrag.GetComponent<RectTransform>().anchoredPosition = GetComponent<RectTransform>().anchoredPosition; 
        }
    }
 }

@@ -60,7 +60,7 @@ public class DGDPBiscuitOy : MonoBehaviour, IPointerDownHandler, IBeginDragHandl
         Debug.Log("OnPointerDown");
     }
 
-    public void OnDrop(PointerEventData evenData)
+    public void OnDrop(PointerEventData eventData)
     {
     }
 }
